@@ -102,7 +102,7 @@ namespace RoboTXdevs
                 for (uint i = 0; i < n; i++)
                 {
                     EnumComPorts(i, PortName, 112);
-                    lstAusgabe.Items.Add(PortName);
+                    lstAusgabe.Items.Add(PortName.ToString());
                 }
             }
             else
