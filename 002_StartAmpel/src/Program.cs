@@ -23,9 +23,9 @@ namespace StartAmpel
                     tx.Pause(500);
                     tx.SetMotor(LampeRot, Dir.Aus);
                     tx.SetMotor(Mot.Lampe1, Dir.Aus);
-                    tx.SetMotor(LampeRot, Dir.An);
+                    tx.SetMotor(Mot.Lampe3, Dir.An);
                     tx.Pause(2000);
-                    tx.SetMotor(LampeRot, Dir.Aus);
+                    tx.SetMotor(Mot.Lampe3, Dir.Aus);
                 } while (tx.Finish() == false);
             }
             catch (FishFaceException e)
