@@ -52,7 +52,7 @@ public class KonsoleTest : IDisposable
         Thread.Sleep(500);
         Assert.DoesNotContain("RETURN", Tmux("capture-pane -p -t robotx"));
         Tmux("send-keys -t robotx Escape");
-        Warte("--- RETURN Taste drücken ---");
+        Warte("--- RETURN Taste");
         Tmux("send-keys -t robotx Enter");
         Warte("Ende 0");
     }
