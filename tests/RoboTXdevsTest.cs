@@ -11,7 +11,7 @@ public class RoboTXdevsTest
     private static T Feld<T>(object o, string name) => (T)o.GetType().GetField(name, Privat).GetValue(o);
 
     private static void Ereignis(Control c, string methode) =>
-        typeof(Control).GetMethod(methode, Privat).Invoke(c, new object[] { EventArgs.Empty });
+        c.GetType().GetMethod(methode, Privat).Invoke(c, new object[] { EventArgs.Empty });
 
     // Load, dann die gewählte Verbindung und ACTION, wie ein Benutzer
     private static string[] Liste(string devices, int? auswahl = null)
@@ -19,7 +19,7 @@ public class RoboTXdevsTest
         Environment.SetEnvironmentVariable("ROBOTX_DEVICES", devices);
         using (var form = new RoboTXdevs.frmMain())
         {
-            typeof(Form).GetMethod("OnLoad", Privat).Invoke(form, new object[] { EventArgs.Empty });
+            Ereignis(form, "OnLoad");
             if (auswahl != null) Feld<ComboBox>(form, "cboAuswahl").SelectedIndex = auswahl.Value;
             Ereignis(Feld<Button>(form, "cmdAction"), "OnClick");
             return Feld<ListBox>(form, "lstAusgabe").Items.Cast<object>().Select(i => i.ToString()).ToArray();
