@@ -91,7 +91,7 @@ namespace RoboTXdevs
         {
             // Capacity must equal the maxlen given to EnumComPorts, so the library never writes
             // past the buffer.
-            StringBuilder PortName = new StringBuilder(null, 112);
+            StringBuilder PortName = new StringBuilder(112);
             uint n; // number of devices found
             // The selected index is passed unchanged as the mode, so the order of the combo items
             // must match the modes the library expects.
